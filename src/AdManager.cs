@@ -73,8 +73,6 @@ public class AdManager : MonoBehaviour
             .AddTestDevice(AdRequest.TestDeviceSimulator)
             .AddTestDevice("0123456789ABCDEF0123456789ABCDEF")
             .AddKeyword("game")
-            .SetGender(Gender.Male)
-            .SetBirthday(new DateTime(1985, 1, 1))
             .TagForChildDirectedTreatment(false)
             .AddExtra("color_bg", "9B30FF")
             .Build();
@@ -227,6 +225,12 @@ public class AdManager : MonoBehaviour
     public void HandleRewardBasedVideoClosed_Coins(object sender, EventArgs args)
     {
         print("HandleRewardBasedVideoClosed event received");
+        // A video closed before its end gives no reward, so no reward handler reloaded it. Both
+        // fields share one object, so this also reloads the motorbike video.
+        if (!this.rewardBasedVideo_Coins.IsLoaded())
+        {
+            this.RequestRewardBasedVideo_Coins();
+        }
     }
 
     public void HandleRewardBasedVideoRewarded_Coins(object sender, Reward args)

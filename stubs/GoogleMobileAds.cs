@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK, an ad service that is not rebuilt here: only the members
-// that src/ calls. An ad loads at once, and a shown ad is watched to the end.
+// that src/ calls. An ad loads at once, and a shown ad is watched to the end unless a test has the
+// player close it before.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -19,13 +20,6 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public enum Gender
-    {
-        Unknown,
-        Male,
-        Female
-    }
-
     /// <summary>
     /// Targeting for one load. The stand-in serves the same ad whatever it asks for.
     /// </summary>
@@ -43,16 +37,6 @@ namespace GoogleMobileAds.Api
             }
 
             public Builder AddKeyword(string keyword)
-            {
-                return this;
-            }
-
-            public Builder SetGender(Gender gender)
-            {
-                return this;
-            }
-
-            public Builder SetBirthday(DateTime birthday)
             {
                 return this;
             }
@@ -146,6 +130,7 @@ namespace GoogleMobileAds.Api
     {
         //Public
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public bool ClosedBeforeEnd { get; set; }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -184,7 +169,10 @@ namespace GoogleMobileAds.Api
             this.loaded = false;
             this.OnAdOpening?.Invoke(this, EventArgs.Empty);
             this.OnAdStarted?.Invoke(this, EventArgs.Empty);
-            this.OnAdRewarded?.Invoke(this, new Reward { Type = "Reward", Amount = 1 });
+            if (!this.ClosedBeforeEnd)
+            {
+                this.OnAdRewarded?.Invoke(this, new Reward { Type = "Reward", Amount = 1 });
+            }
             this.OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

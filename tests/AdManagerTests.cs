@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -109,9 +110,21 @@ public class AdManagerTests : IClassFixture<Scene>
     }
 
     [Fact]
-    public void CoinsVideoAdds500EachTimeAndLeavesTheMotorbikeLocked()
+    public void CoinsVideoAdds500EachTimeItIsWatchedAndLeavesTheMotorbikeLocked()
     {
         int coins = GameData.GetTotalCoins();
+
+        // A video closed before its end gives nothing, and the next one is still loaded.
+        RewardBasedVideoAd.Instance.ClosedBeforeEnd = true;
+        try
+        {
+            AdManager.mInstance.ShowRewardBasedVideo_Coins();
+        }
+        finally
+        {
+            RewardBasedVideoAd.Instance.ClosedBeforeEnd = false;
+        }
+        Assert.Equal(coins, GameData.GetTotalCoins());
 
         AdManager.mInstance.ShowRewardBasedVideo_Coins();
         AdManager.mInstance.ShowRewardBasedVideo_Coins();
